@@ -53,7 +53,6 @@ public class BulletController : MonoBehaviour {
 
 	void Awake()
 	{
-		// The weapon is read once, so a change to WeaponNo during the scene has no effect here.
 		weaponNo = PlayerPrefs.GetInt ("WeaponNo");
 	}
 
@@ -132,6 +131,7 @@ public class BulletController : MonoBehaviour {
 	{
 		// Waits 1.4 s so the bullet leaves in step with the shoot animation.
 		yield return new WaitForSeconds (1.4f);
+		weaponNo = PlayerPrefs.GetInt ("WeaponNo");
 
 		// Only weapons 0, 5, 6, 7 and 8 spawn a bullet; any other number plays the animation and
 		// spawns nothing.

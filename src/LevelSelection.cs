@@ -68,7 +68,7 @@ public class LevelSelection : MonoBehaviour {
 
 		if(Input.GetKeyUp(KeyCode.Escape)&& Application.platform==RuntimePlatform.Android)
 		{
-			Application.LoadLevel("MainMenu");
+			Application.LoadLevel("Main_Menu");
 		}
 
 		// Levels 4-5 unlock mission 2 and levels 7-8 unlock mission 3; levels 6 and 9 match

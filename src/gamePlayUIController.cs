@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SocialPlatforms;
 
@@ -77,10 +78,13 @@ public class GamePlayUIController : MonoBehaviour
 			} 
 		}
 		
-		// Subscribes on every Awake and never unsubscribes, so each scene load adds another
-		// handler on the static event.
 		ConsoliAds.onRewardedVideoAdCompletedEvent	+=rewardHealth;
 
+	}
+
+	void OnDestroy()
+	{
+		ConsoliAds.onRewardedVideoAdCompletedEvent	-=rewardHealth;
 	}
 
 	/// <summary>
