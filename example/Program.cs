@@ -56,10 +56,7 @@ public static class Program
 			else
 			{
 				Console.WriteLine ("scene " + Host.SceneName);
-				foreach (GameObject root in Host.Objects.Where (o => o.transform.parent == null))
-				{
-					ShowTree (root.transform, 1);
-				}
+				ShowTree (Host.Objects.Where (o => o.transform.parent == null).Select (o => o.transform), 1);
 			}
 			break;
 		default:
@@ -143,15 +140,14 @@ public static class Program
 		return line;
 	}
 
-	static void ShowTree (Transform t, int depth)
+	// Active objects, indented under their parents; copies of one name are counted on one line.
+	static void ShowTree (System.Collections.Generic.IEnumerable<Transform> items, int depth)
 	{
-		if (t.gameObject.activeSelf)
+		foreach (IGrouping<string, Transform> same in items.Where (t => t.gameObject.activeSelf).GroupBy (t => t.name))
 		{
-			Console.WriteLine (new string (' ', 2 * depth) + Describe (t.gameObject));
-			for (int k = 0; k < t.childCount; k++)
-			{
-				ShowTree (t.GetChild (k), depth + 1);
-			}
+			Transform t = same.First ();
+			Console.WriteLine (new string (' ', 2 * depth) + Describe (t.gameObject) + (same.Count () > 1 ? " x" + same.Count () : ""));
+			ShowTree (Enumerable.Range (0, t.childCount).Select (t.GetChild), depth + 1);
 		}
 	}
 
@@ -168,7 +164,7 @@ public static class Program
 		foreach (MonoBehaviour script in o.GetComponents<MonoBehaviour> ())
 		{
 			Console.WriteLine ("  " + script.GetType ().Name + (script.enabled ? "" : " (off)"));
-			foreach (FieldInfo field in script.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly))
+			foreach (FieldInfo field in script.GetType ().GetFields (BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy).Where (f => f.DeclaringType != typeof (Behaviour)))
 			{
 				Console.WriteLine ("    " + field.Name + " = " + Value (field.GetValue (field.IsStatic ? null : script)));
 			}

@@ -66,7 +66,7 @@ public static class Scenes
 
 	static void ObjectiveScene ()
 	{
-		GameObject camera = Make ("Main Camera", null, true, "MainCamera", 0, 5, -10);
+		GameObject camera = Make ("MainCamera", null, true, "MainCamera", 0, 5, -10);
 		camera.AddComponent<Camera> ();
 		GameObject[] targets = { Make ("CamTarget1"), Make ("CamTarget2", null, true, "Untagged", 30, 0, 20) };
 		camera.AddComponent<SmoothFollow> ().target = targets[0].transform;
@@ -125,7 +125,7 @@ public static class Scenes
 		GameObject spawn = Make ("PlayerBulletSpawn", player, true, "Untagged", 0, 1.5f, 1);
 		map.playerTransform = player.transform;
 
-		GameObject camera = Make ("Main Camera", null, true, "MainCamera");
+		GameObject camera = Make ("MainCamera", null, true, "MainCamera");
 		camera.AddComponent<Camera> ();
 		AudioSource cameraAudio = camera.AddComponent<AudioSource> ();
 		camera.AddComponent<VehicleCamera> ();

@@ -113,7 +113,7 @@ namespace UnityEngine
 		static float Degrees (double radians)
 		{
 			float degrees = (float)(radians * 180 / Math.PI) % 360;
-			return degrees < 0 ? degrees + 360 : degrees;
+			return degrees < 0 ? degrees + 360 : degrees + 0f;
 		}
 
 		public static Quaternion LookRotation (Vector3 forward, Vector3 upwards)
