@@ -145,13 +145,19 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void LightsAndCameraViewsStepOnEachPress ()
+	public void LightsSwitchOnAndOff ()
 	{
 		GamePlay (1);
 		UI.OnBtnLightPress ();
 		Assert.True (Active ("Lights"));
 		UI.OnBtnLightPress ();
 		Assert.False (Active ("Lights"));
+	}
+
+	[Fact]
+	public void CameraStepsThroughItsSixViews ()
+	{
+		GamePlay (1);
 		VehicleCamera camera = Get<VehicleCamera> ("MainCamera");
 		float[] views = Enumerable.Range (0, 7).Select (_ => { UI.OnCamera (); return camera.distance; }).ToArray ();
 		Assert.Equal (new[] { 5.19f, 4.9f, 17.8f, 13.6f, 10.7f, 7.8f, 5.19f }, views);
@@ -444,23 +450,37 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void HintShowsForItsTimeTheTimerCountsAndPauseFreezesBoth ()
+	public void HudShowsTheCashAndAHintForItsTime ()
 	{
 		GamePlay (1);
 		PlayerPrefs.SetInt ("TotalCash", 1234);
-		TimeController.timeToCompleteLevel = 30;
 		UI.ShowInsText ("Find the car", 2);
 		Host.Run (1.9f);
 		Assert.Equal ("1234", Get<Text> ("cashText").text);
 		Assert.Equal ("Find the car", Get<Text> ("insText").text);
-		Assert.Equal (29, TimeController.timeToCompleteLevel);
+		Host.Run (0.2f);
+		Assert.False (Active ("insText"));
+	}
+
+	[Fact]
+	public void TimerCountsDownEachSecond ()
+	{
+		GamePlay (1);
+		TimeController.timeToCompleteLevel = 30;
+		Host.Run (3.1f);
+		Assert.Equal (27, TimeController.timeToCompleteLevel);
+	}
+
+	[Fact]
+	public void PauseFreezesAHintAndTheTimer ()
+	{
+		GamePlay (1);
+		TimeController.timeToCompleteLevel = 30;
+		UI.ShowInsText ("Find the car", 1);
 		UI.OnButtonPause ();
 		Host.Run (3);
 		Assert.True (Active ("insText"));
-		Assert.Equal (29, TimeController.timeToCompleteLevel);
-		UI.OnButtonResumeLevel ();
-		Host.Run (0.2f);
-		Assert.False (Active ("insText"));
+		Assert.Equal (30, TimeController.timeToCompleteLevel);
 	}
 
 	[Fact]
