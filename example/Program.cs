@@ -76,14 +76,7 @@ public static class Program
 			if (method != null)
 			{
 				object[] args = method.GetParameters ().Select ((p, k) => Convert.ChangeType (words[k + 1], p.ParameterType, CultureInfo.InvariantCulture)).ToArray ();
-				try
-				{
-					method.Invoke (script, args);
-				}
-				catch (TargetInvocationException e)
-				{
-					Debug.LogException (e.InnerException);
-				}
+				Host.Execute (script, method, args);
 				return;
 			}
 		}

@@ -51,11 +51,6 @@ public class BulletController : MonoBehaviour {
 	/// </summary>
 	public static int NoOfGrenades;
 
-	void Awake()
-	{
-		weaponNo = PlayerPrefs.GetInt ("WeaponNo");
-	}
-
 	void Start()
 	{
 		mainCamAudio = GameObject.FindWithTag ("MainCamera").transform.GetComponent<AudioSource>();

@@ -165,7 +165,8 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Execute (MonoBehaviour script, MethodInfo method, object[] args)
+		// Calls a script's method; an exception is logged, as the engine does.
+		public static void Execute (MonoBehaviour script, MethodInfo method, object[] args)
 		{
 			try
 			{
