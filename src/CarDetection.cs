@@ -47,8 +47,7 @@ public class CarDetection : MonoBehaviour {
 			// Adds 0.01 per physics step; fillAmount is clamped to 1, so the bar fills after about
 			// 100 steps.
 			ParkingImg.fillAmount += 0.01f;
-			// once keeps the pickup from firing more than one time, even though the bar stays
-			// full.
+			// once keeps the pickup from firing more than one time.
 			if (ParkingImg.fillAmount == 1 && !once)
 			{
 
@@ -68,6 +67,7 @@ public class CarDetection : MonoBehaviour {
 				mrSwiss.GetComponent<hoMove> ().enabled = true;
 				mrSwiss.GetComponent<Animator> ().Play ("walk");
 				ParkingImg.gameObject.SetActive (false);
+				ParkingImg.fillAmount = 0;
 				once = true;
 
 				GameObject.FindWithTag ("GameControllerUI").GetComponent<GamePlayUIController> ().HideControls ();
@@ -109,8 +109,7 @@ public class CarDetection : MonoBehaviour {
 		if (col.gameObject.tag == "PickMrSwissCarParking")
 		{
 			ParkingImg.gameObject.SetActive (false);
-			// Leaving the pickup zone resets progress, but the drop-off bar keeps its fill, and it
-			// shares this same image.
+			// Leaving the pickup zone resets progress; leaving the drop-off zone keeps its fill.
 			ParkingImg.fillAmount = 0;
 
 		}

@@ -308,15 +308,18 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void EnemyInfoWarnsFor15sAndAFullDropZoneWins ()
+	public void EnemyInfoWarnsFor15sAndAfterThePickupTheDropZoneFillsAgainAndWins ()
 	{
 		GamePlay (1);
 		Host.Contact (Find ("PlayerVan"), Find ("EnemyInfo"), "OnTriggerEnter");
 		Assert.True (Active ("insText"));
 		Host.Run (1.5f);
 		Assert.False (Active ("insText"));
+		Stay ("PlayerVan", "PickMrSwissCarParking", 101);
 		Find ("SwissDropParking").SetActive (true);
-		Stay ("PlayerVan", "SwissDropParking", 99);
+		Stay ("PlayerVan", "SwissDropParking", 1);
+		Assert.Equal (0.01f, Get<Image> ("ParkingBar").fillAmount, 3);
+		Stay ("PlayerVan", "SwissDropParking", 98);
 		Assert.False (Active ("WinPanel"));
 		Stay ("PlayerVan", "SwissDropParking", 2);
 		Assert.True (Active ("WinPanel"));

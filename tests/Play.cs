@@ -26,6 +26,7 @@ static class Play
 			PlayerPrefs.SetInt (key, value);
 		}
 		Time.timeScale = 1;
+		Time.time = 0;
 		TimeController.timeToCompleteLevel = 0;
 		Console.SetOut (log = new StringWriter ());
 		Host.Load (scene);
