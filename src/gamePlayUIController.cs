@@ -65,18 +65,6 @@ public class GamePlayUIController : MonoBehaviour
 		{
 			playerControls = gunControlles;
 		}
-		// Levels 4 and 7 start with every on-foot control and weapon off.
-		if (lvlNo == 4 || lvlNo == 7) 
-		{
-			PlayerOtherControlles.SetActive (false);
-			playerControls.SetActive (false);
-			gunControlles.SetActive(false);
-			KnifeControlles.SetActive(false);
-			foreach(GameObject nextWeaponInAwakeB in gpc.Weapons)//LOOP THROUGH EACH WEAPON
-			{
-				nextWeaponInAwakeB.SetActive(false);//DEACTIVATE THEM
-			} 
-		}
 		
 		ConsoliAds.onRewardedVideoAdCompletedEvent	+=rewardHealth;
 
@@ -107,6 +95,19 @@ public class GamePlayUIController : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
+		// Levels 4 and 7 start with every on-foot control and weapon off. In Start, after every
+		// Awake, so GamePlayController.Awake does not turn the start weapon on again.
+		if (lvlNo == 4 || lvlNo == 7) 
+		{
+			PlayerOtherControlles.SetActive (false);
+			playerControls.SetActive (false);
+			gunControlles.SetActive(false);
+			KnifeControlles.SetActive(false);
+			foreach(GameObject nextWeaponInAwakeB in gpc.Weapons)//LOOP THROUGH EACH WEAPON
+			{
+				nextWeaponInAwakeB.SetActive(false);//DEACTIVATE THEM
+			} 
+		}
 		AllStaticZero ();
 		Starter ();
 		HurdleDetection.health = 100;
