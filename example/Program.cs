@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -46,6 +47,12 @@ public static class Program
 			Host.ReleaseKey ((KeyCode)Enum.Parse (typeof (KeyCode), words[1]));
 			break;
 		case "pref":
+			// The weapon shop's values: a purchase is not the example's to make.
+			if (words[1] == "WeaponNo" || Enumerable.Range (1, 8).Any (n => words[1] == "WeaponBuyStatus" + n))
+			{
+				Console.WriteLine ("pref " + words[1] + " refused: only the weapon shop and the weapon buttons write it");
+				break;
+			}
 			PlayerPrefs.SetInt (words[1], int.Parse (words[2]));
 			break;
 		case "show":
@@ -66,9 +73,26 @@ public static class Program
 		Host.Step ();
 	}
 
-	// A tap on a button: the public method of that name on a script of the current scene.
+	// The taps that a button sends, by the button's name before its number.
+	static readonly Dictionary<string, string> buttons = new Dictionary<string, string> {
+		{ "OnBtnLevel", "Level" }, { "onBtnMission", "Mission" }, { "SelectedWeapon", "WeaponButton" }
+	};
+
+	// A tap on a button: the public method of that name on a script of the current scene. A tap
+	// that a button sends goes through only while that button is usable, as the engine's does.
 	static void Tap (string[] words)
 	{
+		string prefix;
+		if (words.Length > 1 && buttons.TryGetValue (words[0], out prefix))
+		{
+			GameObject o = Host.Find (prefix + words[1]);
+			Button button = o ? o.GetComponent<Button> () : null;
+			if (!button || !button.enabled || !button.interactable)
+			{
+				Console.WriteLine ("the button " + prefix + words[1] + " is not usable");
+				return;
+			}
+		}
 		foreach (MonoBehaviour script in Host.Objects.Where (o => o.activeInHierarchy).SelectMany (o => o.GetComponents<MonoBehaviour> ()))
 		{
 			MethodInfo method = script.GetType ().GetMethods (BindingFlags.Public | BindingFlags.Instance)

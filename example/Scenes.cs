@@ -141,12 +141,13 @@ public static class Scenes
 			return o;
 		};
 
-		GameObject controller = Make ("GameController", null, true, "GameController");
-		GamePlayController gpc = controller.AddComponent<GamePlayController> ();
-		BulletController bullets = controller.AddComponent<BulletController> ();
+		// GameControllerUI first, so its Awake resets WeaponNo before GameController's turns that weapon on.
 		GameObject controllerUI = Make ("GameControllerUI", null, true, "GameControllerUI");
 		GamePlayUIController ui = controllerUI.AddComponent<GamePlayUIController> ();
 		controllerUI.AddComponent<AudioSource> ();
+		GameObject controller = Make ("GameController", null, true, "GameController");
+		GamePlayController gpc = controller.AddComponent<GamePlayController> ();
+		BulletController bullets = controller.AddComponent<BulletController> ();
 
 		GameObject levels = Make ("levelObjects");
 		GameObject[] level = Enumerable.Range (1, 10).Select (n => Make ("Level" + n, levels, true, "Untagged", (n - 1) * 500)).ToArray ();
@@ -201,6 +202,14 @@ public static class Scenes
 		for (int k = 0; k < 5; k++)
 		{
 			tank (level[2], 30 - 15 * k, 25);
+		}
+		// Levels 2, 6 and 8: six tanks each, level 5: eight, for their goals (Tank10 on).
+		foreach (int n in new[] { 2, 5, 6, 8 })
+		{
+			for (int k = 0; k < (n == 5 ? 8 : 6); k++)
+			{
+				tank (level[n - 1], 30 - 10 * k, 25);
+			}
 		}
 		gpc.breakableCars = Make ("breakableCars", level[2], false, "Untagged", 0, 0, -50);
 		for (int k = 1; k <= 3; k++)

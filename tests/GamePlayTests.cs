@@ -9,15 +9,18 @@ public class GamePlayTests
 	static string[] On (string prefix, int from, int to) => Enumerable.Range (from, to - from + 1).Select (k => prefix + k).Where (Active).ToArray ();
 
 	[Fact]
-	public void StartTurnsOnTheSavedWeaponAndLevelAndPlacesThePlayer ()
+	public void StartTurnsOnWeapon0AndTheLevelAndPlacesThePlayer ()
 	{
 		GamePlay (2, 5);
-		Assert.Equal (new[] { "Weapon5" }, On ("Weapon", 0, 8));
+		Assert.Equal (new[] { "Weapon0" }, On ("Weapon", 0, 8));
 		Assert.Equal (new[] { "Level2" }, On ("Level", 1, 10));
 		Assert.Equal (Find ("PlayerPosition2").transform.position, Find ("Player").transform.position);
 		Assert.Same (Find ("LevelTarget2View").transform, Get<VehicleCamera> ("MainCamera").target);
 		Assert.Equal ((10, 100, 0), (BulletController.NoOfGrenades, HurdleDetection.health, EnemyRobotScript.EnemyDead));
 		Assert.True (Active ("PlayerAllControlles") && Active ("gunControlles"));
+		Bullets.PlayerFireDown ();
+		Host.Run (1.5f);
+		Assert.Equal (1, Count ("Prefab_PlayerBullet_M92(Clone)"));
 	}
 
 	[Theory]
@@ -322,6 +325,19 @@ public class GamePlayTests
 		Stay ("PlayerVan", "SwissDropParking", 98);
 		Assert.False (Active ("WinPanel"));
 		Stay ("PlayerVan", "SwissDropParking", 2);
+		Assert.True (Active ("WinPanel"));
+	}
+
+	[Fact]
+	public void KillingLevel5sTanksOneByOneWinsAtTheEighth ()
+	{
+		GamePlay (5);
+		for (int k = 16; k <= 23; k++)
+		{
+			Assert.False (Active ("WinPanel"));
+			Touch ("Tank" + k, "PlayerGrenade", "OnTriggerEnter");
+			Host.Run (3.1f);
+		}
 		Assert.True (Active ("WinPanel"));
 	}
 

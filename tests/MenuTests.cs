@@ -28,6 +28,23 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheExampleRefusesUnusableButtonsAndTheWeaponShopsKeys ()
+	{
+		Example ("OnBtnLevel 5", "onBtnMission 2", "OnBtnLevel 12", "pref WeaponBuyStatus5 1", "pref WeaponNo 7",
+			"OnBtnLevel 1", "OnButtonOK", "wait 0.5", "SelectedWeapon 5", "PlayerFireDown", "wait 1.5");
+		foreach (string button in new[] { "Level5", "Mission2", "Level12", "WeaponButton5" })
+		{
+			Assert.Equal (1, Logged ("the button " + button + " is not usable"));
+		}
+		foreach (string key in new[] { "WeaponBuyStatus5", "WeaponNo" })
+		{
+			Assert.Equal (1, Logged ("pref " + key + " refused: only the weapon shop and the weapon buttons write it"));
+		}
+		Assert.True (Active ("Level1") && Active ("Weapon0") && !Active ("Weapon5"));
+		Assert.Equal (1, Count ("Prefab_PlayerBullet_M92(Clone)"));
+	}
+
+	[Fact]
 	public void MissionPanelOpensAndBackReturns ()
 	{
 		Open ("Level_Selection");

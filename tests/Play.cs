@@ -33,6 +33,17 @@ static class Play
 		Host.Run (0.5f);
 	}
 
+	// The example itself (example/Program.cs), from its start, played by these command lines.
+	public static void Example (params string[] lines)
+	{
+		PlayerPrefs.DeleteAll ();
+		Time.timeScale = 1;
+		Time.time = 0;
+		Console.SetIn (new StringReader (string.Join ("\n", lines)));
+		Console.SetOut (log = new StringWriter ());
+		Program.Main ();
+	}
+
 	public static void GamePlay (int level, int weapon = 0)
 	{
 		Open ("Game_Play", ("LevelNo", level), ("LevelOpen", level), ("WeaponNo", weapon));
