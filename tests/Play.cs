@@ -18,17 +18,23 @@ static class Play
 		Scenes.Register ();
 	}
 
-	public static void Open (string scene, params (string key, int value)[] prefs)
+	// A fresh start: no saved values, time running from 0, and a new log.
+	static void Fresh ()
 	{
 		PlayerPrefs.DeleteAll ();
-		foreach ((string key, int value) in prefs)
-		{
-			PlayerPrefs.SetInt (key, value);
-		}
 		Time.timeScale = 1;
 		Time.time = 0;
 		TimeController.timeToCompleteLevel = 0;
 		Console.SetOut (log = new StringWriter ());
+	}
+
+	public static void Open (string scene, params (string key, int value)[] prefs)
+	{
+		Fresh ();
+		foreach ((string key, int value) in prefs)
+		{
+			PlayerPrefs.SetInt (key, value);
+		}
 		Host.Load (scene);
 		Host.Run (0.5f);
 	}
@@ -36,11 +42,8 @@ static class Play
 	// The example itself (example/Program.cs), from its start, played by these command lines.
 	public static void Example (params string[] lines)
 	{
-		PlayerPrefs.DeleteAll ();
-		Time.timeScale = 1;
-		Time.time = 0;
+		Fresh ();
 		Console.SetIn (new StringReader (string.Join ("\n", lines)));
-		Console.SetOut (log = new StringWriter ());
 		Program.Main ();
 	}
 
