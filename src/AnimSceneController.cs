@@ -208,9 +208,9 @@ public class AnimSceneController : MonoBehaviour {
 	{
 		if (isFade) 
 		{
-			// Alpha of a Unity Color runs from 0 to 1, so this test against 255 always holds and
-			// alpha keeps climbing by 0.075 each frame while isFade is set.
-			if (fadePanel.transform.GetComponent<Image> ().color.a < 255) {
+			// Alpha of a Unity Color runs from 0 to 1; it climbs by 0.075 each frame until it
+			// reaches 1.
+			if (fadePanel.transform.GetComponent<Image> ().color.a < 1) {
 				Image colo = fadePanel.transform.GetComponent<Image> ();
 				colo.color = colo.color + new Color (0, 0, 0, 0.075f);
 			}

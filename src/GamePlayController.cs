@@ -72,10 +72,11 @@ public class GamePlayController : MonoBehaviour
 		lvlNo = PlayerPrefs.GetInt ("LevelNo");
 		unLockedLvl = PlayerPrefs.GetInt ("LevelOpen");
 		// A LevelNo of 0 means none was ever stored; it is saved as 1 and the scene reloaded. The
-		// rest of Starter still runs this frame, where GetChild(-1) would fail.
+		// rest of this frame runs as level 1.
 		if (lvlNo == 0) 
 		{
 			PlayerPrefs.SetInt("LevelNo",1);
+			lvlNo = 1;
 			Application.LoadLevel (Application.loadedLevel);
 		}
 		for(int i=0;i<levelObjects.transform.childCount;i++)
@@ -154,7 +155,8 @@ public class GamePlayController : MonoBehaviour
 		}
 		if (lvlNo == 3) 
 		{
-			if(EnemyRobotScript.EnemyDead == 5)
+			// The prompt opens until bonusLevelOk shows the cars, whose smashes call CheckWin too.
+			if(EnemyRobotScript.EnemyDead == 5 && !breakableCars.activeSelf)
 			{
 				BonusLevel ();
 			}
@@ -213,12 +215,12 @@ public class GamePlayController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Cash goes by the remaining time, checked only at exact multiples of ten: 90 gives 1000, down
-	/// to 50 giving 600; 40 or less gives 500. Other values such as 85 add nothing and call no Win.
+	/// Cash goes by the remaining time, in steps of ten: 90 or more gives 1000, down to 50-59 giving
+	/// 600; less than 50 gives 500. Exactly one step pays and calls Win.
 	/// </summary>
 	public void BonousLevelWin()
 	{
-		if (TimeController.timeToCompleteLevel == 90)
+		if (TimeController.timeToCompleteLevel >= 90)
 		{
 			//logic for cash = 1000 stars
 			PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")+1000);
@@ -226,31 +228,31 @@ public class GamePlayController : MonoBehaviour
 			PlayerPrefs.SetInt("LevelCash",PlayerPrefs.GetInt("LevelCash")+1000);
 			Win();
 		}
-		if (TimeController.timeToCompleteLevel == 80)
+		else if (TimeController.timeToCompleteLevel >= 80)
 		{
 			PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")+900);
 			PlayerPrefs.SetInt("LevelCash",PlayerPrefs.GetInt("LevelCash")+900);
 			Win();
 		}
-		if (TimeController.timeToCompleteLevel == 70)
+		else if (TimeController.timeToCompleteLevel >= 70)
 		{
 			PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")+800);
 			PlayerPrefs.SetInt("LevelCash",PlayerPrefs.GetInt("LevelCash")+800);
 			Win();
 		}
-		if (TimeController.timeToCompleteLevel == 60)
+		else if (TimeController.timeToCompleteLevel >= 60)
 		{
 			PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")+700);
 			PlayerPrefs.SetInt("LevelCash",PlayerPrefs.GetInt("LevelCash")+700);
 			Win();
 		}
-		if (TimeController.timeToCompleteLevel == 50)
+		else if (TimeController.timeToCompleteLevel >= 50)
 		{
 			PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")+600);
 			PlayerPrefs.SetInt("LevelCash",PlayerPrefs.GetInt("LevelCash")+600);
 			Win();
 		}
-		if (TimeController.timeToCompleteLevel <= 40)
+		else if (TimeController.timeToCompleteLevel < 50)
 		{
 			PlayerPrefs.SetInt("TotalCash",PlayerPrefs.GetInt("TotalCash")+500);
 			PlayerPrefs.SetInt("LevelCash",PlayerPrefs.GetInt("LevelCash")+500);
@@ -366,14 +368,14 @@ public class GamePlayController : MonoBehaviour
 			PlayerPrefs.SetInt("PlayerDead",PlayerPrefs.GetInt("PlayerDead")+1);
 		}
 	/// <summary>
-	/// Shares child 5 with the bonus prompt, and unlike Failed does not add to PlayerDead.
+	/// Child 3 of allPanels is the crash panel. Unlike Failed, Crashed does not add to PlayerDead.
 	/// </summary>
 	public void Crashed()
 	{
 		Debug.Log ("in Crash");
 		mainCamAudio.Stop ();
 		mainCamAudio.PlayOneShot (failSound); //FAIL MUSIC
-		allPanels.transform.GetChild (5).gameObject.SetActive (true);
+		allPanels.transform.GetChild (3).gameObject.SetActive (true);
 		gpuiScript.HideControls ();
 		ConsoliAds.Instance.ShowInterstitial (2);
 		Time.timeScale = 0;

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[AddComponentMenu("Camera-Control/Smooth Follow")]
 public class SmoothFollow : MonoBehaviour 
 {
 		public Transform target;
@@ -9,7 +10,6 @@ public class SmoothFollow : MonoBehaviour
 		public float heightDamping = 2.0f;
 		public float rotationDamping = 3.0f;
 		
-		[AddComponentMenu("Camera-Control/Smooth Follow")]
 		void  Start()
 		{
 				// Invoke calls by name with no arguments, which SetTarget(Transform) cannot take,

@@ -410,13 +410,12 @@ public class GamePlayUIController : MonoBehaviour
 	
 	public void ShowControls()
 	{
-		// WeaponNo 1-3 chooses knife controls. The second test is true for any number, so every
-		// value except 4 then ends on gunControlles.
+		// WeaponNo 1-3 chooses knife controls, 0 and 5-8 gun controls; 4 keeps the last ones.
 		if(PlayerPrefs.GetInt ("WeaponNo") >= 1 && PlayerPrefs.GetInt ("WeaponNo") <=3 && PlayerPrefs.GetInt ("WeaponNo") != 4)
 		{
 			playerControls = KnifeControlles;
 		}
-		if(PlayerPrefs.GetInt ("WeaponNo") == 0 || PlayerPrefs.GetInt ("WeaponNo") >= 5  || PlayerPrefs.GetInt ("WeaponNo") <= 6  || PlayerPrefs.GetInt ("WeaponNo") <= 8 )
+		if(PlayerPrefs.GetInt ("WeaponNo") == 0 || PlayerPrefs.GetInt ("WeaponNo") >= 5  && PlayerPrefs.GetInt ("WeaponNo") <= 8 )
 		{
 			
 			if(PlayerPrefs.GetInt ("WeaponNo") != 4)

@@ -121,6 +121,11 @@ public class GamePlayTests
 		Assert.Equal (new[] { "Weapon7" }, On ("Weapon", 0, 8));
 		UI.BackToChangeWeaponInGamePlay ();
 		Assert.False (Active ("InAppPannel"));
+		UI.ChangeWeaponInGamePlay ();
+		UI.SelectedWeapon (2);
+		UI.BackToChangeWeaponInGamePlay ();
+		Host.Run (0.4f);
+		Assert.True (Active ("KnifeControlles") && !Active ("gunControlles"));
 	}
 
 	[Fact]
@@ -378,6 +383,7 @@ public class GamePlayTests
 			Host.Contact (Find ("BonusCar" + k), Find ("PlayerVan"), "OnCollisionEnter");
 		}
 		Assert.Equal (3, bonousMissionCars.carDestroied);
+		Assert.False (Active ("BonusPanel"));
 		Assert.False (Active ("BonusCar3"));
 		Assert.True (Active ("WinPanel"));
 		Assert.Equal (1000 + 800, PlayerPrefs.GetInt ("TotalCash"));
@@ -391,8 +397,8 @@ public class GamePlayTests
 	[InlineData (50, 600)]
 	[InlineData (40, 500)]
 	[InlineData (3, 500)]
-	[InlineData (85, 0)]
-	public void BonusPaysByTheExactTensOfTimeLeft (float timeLeft, int pay)
+	[InlineData (85, 900)]
+	public void BonusPaysByTheTensOfTimeLeft (float timeLeft, int pay)
 	{
 		GamePlay (10);
 		TimeController.timeToCompleteLevel = timeLeft;
@@ -449,6 +455,14 @@ public class GamePlayTests
 		Assert.Equal (1, PlayerPrefs.GetInt ("PlayerDead"));
 		Assert.Equal (1, Logged ("[ads] interstitial 2"));
 		Assert.Equal (0, Time.timeScale);
+	}
+
+	[Fact]
+	public void CrashedOpensTheCrashPanel ()
+	{
+		GamePlay (1);
+		Controller.Crashed ();
+		Assert.Equal (new[] { "CrashPanel" }, new[] { "CrashPanel", "BonusPanel" }.Where (Active));
 	}
 
 	[Fact]
