@@ -73,7 +73,7 @@ public class AnimSceneController : MonoBehaviour {
 
 		lvlNo = PlayerPrefs.GetInt ("LevelNo");
 		lateStarter ();
-		StartCoroutine(CamSwitch());
+		StartCoroutine(StarterWait());
 	}
 
 	void lateStarter()
@@ -82,7 +82,7 @@ public class AnimSceneController : MonoBehaviour {
 		Time.timeScale = 1f;
 	}
 		
-	IEnumerator CamSwitch()
+	IEnumerator StarterWait()
 	{
 		// Delays the briefing by 0.75 s after the scene starts.
 		yield return new WaitForSeconds (0.75f);
@@ -144,7 +144,7 @@ public class AnimSceneController : MonoBehaviour {
 	}
 
 	//For Mission Terminal Text Animation
-	private int l;
+	private int typedChars;
 
 	public void StartMissionMessage(float showtime,string str)
 	{
@@ -171,12 +171,12 @@ public class AnimSceneController : MonoBehaviour {
 
 	public void missionOne(string st)
 	{
-		if (l < st.Length)
+		if (typedChars < st.Length)
 		{
 			// Indexes mission1 rather than st, so the two must be the same string, as they are
 			// when called from Starter.
-			missionText.text = missionText.text + mission1 [l];
-			l++;
+			missionText.text = missionText.text + mission1 [typedChars];
+			typedChars++;
 		}
 		else
 		{
@@ -211,15 +211,15 @@ public class AnimSceneController : MonoBehaviour {
 			// Alpha of a Unity Color runs from 0 to 1; it climbs by 0.075 each frame until it
 			// reaches 1.
 			if (fadePanel.transform.GetComponent<Image> ().color.a < 1) {
-				Image colo = fadePanel.transform.GetComponent<Image> ();
-				colo.color = colo.color + new Color (0, 0, 0, 0.075f);
+				Image fadeImage = fadePanel.transform.GetComponent<Image> ();
+				fadeImage.color = fadeImage.color + new Color (0, 0, 0, 0.075f);
 			}
 		} 
 		else 
 		{
 			if (fadePanel.transform.GetComponent<Image> ().color.a > 0) {
-				Image colo = fadePanel.transform.GetComponent<Image> ();
-				colo.color = colo.color - new Color (0, 0, 0, 0.050f);
+				Image fadeImage = fadePanel.transform.GetComponent<Image> ();
+				fadeImage.color = fadeImage.color - new Color (0, 0, 0, 0.050f);
 			}
 		}
 	}

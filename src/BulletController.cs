@@ -214,10 +214,10 @@ public class BulletController : MonoBehaviour {
 		Player.GetComponent<CharacterController> ().enabled = true;
 		gameObject.GetComponent<GamePlayController> ().gpuiScript.HideControls ();
 		GamePlayUIController.isCarSelected = false;
-		StartCoroutine (waitOutOfCarCar ());
+		StartCoroutine (waitOutOfCar ());
 	}
 
-	IEnumerator waitOutOfCarCar()
+	IEnumerator waitOutOfCar()
 	{
 		yield return new WaitForSeconds (0.4f);
 		FadeImg.SetActive (true);

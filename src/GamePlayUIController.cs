@@ -103,9 +103,9 @@ public class GamePlayUIController : MonoBehaviour
 			playerControls.SetActive (false);
 			gunControlles.SetActive(false);
 			KnifeControlles.SetActive(false);
-			foreach(GameObject nextWeaponInAwakeB in gpc.Weapons)//LOOP THROUGH EACH WEAPON
+			foreach(GameObject nextWeaponInStart in gpc.Weapons)//LOOP THROUGH EACH WEAPON
 			{
-				nextWeaponInAwakeB.SetActive(false);//DEACTIVATE THEM
+				nextWeaponInStart.SetActive(false);//DEACTIVATE THEM
 			} 
 		}
 		AllStaticZero ();

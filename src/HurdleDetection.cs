@@ -71,7 +71,7 @@ public class HurdleDetection : MonoBehaviour {
 			// The lamp or gate has to become non-kinematic to topple under physics; it is then
 			// hidden after two seconds.
 			col.gameObject.GetComponent <Rigidbody>().isKinematic = false ; 
-			StartCoroutine(GateActive(col));
+			StartCoroutine(GateOff(col));
 		}
 
 
@@ -83,7 +83,7 @@ public class HurdleDetection : MonoBehaviour {
 			// Stopping the follow camera lets the player drop out of view before the fail screen
 			// appears.
 			mc.GetComponent<VehicleCamera>().enabled = false;
-			StartCoroutine(Wait2());
+			StartCoroutine(DrownWait());
 
 		}
 
@@ -119,7 +119,7 @@ public class HurdleDetection : MonoBehaviour {
 		hit.gameObject.SetActive(false) ; 
 	}
 
-	IEnumerator GateActive(Collision hit)
+	IEnumerator GateOff(Collision hit)
 	{
 		yield return new WaitForSeconds(2);
 		hit.gameObject.SetActive(false) ; 
@@ -131,7 +131,7 @@ public class HurdleDetection : MonoBehaviour {
 		if (col.gameObject.tag == "Water")//Detect Player falling down in water
 		{	
 			mc.GetComponent<VehicleCamera>().enabled = false;
-			StartCoroutine(Wait2());
+			StartCoroutine(DrownWait());
 
 		}
 
@@ -164,13 +164,13 @@ public class HurdleDetection : MonoBehaviour {
 	/// The 0.1 second delay lets the camera freeze take effect first; CallFail runs before Failed
 	/// so the fail message is the last thing set.
 	/// </summary>
-	IEnumerator Wait2()
+	IEnumerator DrownWait()
 	{
 		yield return new WaitForSeconds(.1f);
 		gc.GetComponent <GamePlayController>().CallFail();
 		gc.GetComponent <GamePlayController>().Failed("You're Drown!\n Start over by pressing the RESTART button");
 	}
-	IEnumerator WWait()
+	IEnumerator ResetOnceWait()
 	{
 		yield return new WaitForSeconds(1f);
 		once = false;
