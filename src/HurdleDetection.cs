@@ -39,7 +39,6 @@ public class HurdleDetection : MonoBehaviour {
 
 	void Update()
 	{
-		Image Health = GetComponent<Image>();
 		right = transform.TransformDirection(Vector3.right);
 		Debug.DrawRay(transform.position + transform.right, right, Color.red);
 		if (Physics.Raycast(transform.position + transform.right, right, out hit, 5))
@@ -55,7 +54,7 @@ public class HurdleDetection : MonoBehaviour {
 		
 		// Fill runs 0..1, e.g. health 75 of 100 gives 0.75; below zero it goes negative and the
 		// Image clamps the fill to empty.
-		healthBar.fillAmount = (float)health / (float)maxHealth ;
+		healthBar.fillAmount = (float)health / maxHealth ;
 
 	}
 
